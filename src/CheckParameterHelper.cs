@@ -14,14 +14,14 @@ namespace CalroVex.MercuryDeviceSupport
         }
         public static void ForBadConnectAs(ConnectAs connectAs)
         {
-            // Only values from HonestUser through Administrator pass; a new level must stay inside
+            // Only values from Viewer through Engineering pass; a new level must stay inside
             // this span.
-            CommonComponents.General.CheckParameter.ForOutOfRange((int)connectAs, (int)ConnectAs.HonestUser, (int)ConnectAs.Administrator);
+            CommonComponents.General.CheckParameter.ForOutOfRange((int)connectAs, (int)ConnectAs.Viewer, (int)ConnectAs.Engineering);
         }
         public static void ForBadInstrumentCommandResult(InstrumentCommandResult commandResult)
         {
-            // Unknown and NotInMp are the ends of the accepted range for command results.
-            CommonComponents.General.CheckParameter.ForOutOfRange((int)commandResult, (int)InstrumentCommandResult.Unknown, (int)InstrumentCommandResult.NotInMp);
+            // Ok and FailedResponseDeserializeException are the ends of the accepted range for command results.
+            CommonComponents.General.CheckParameter.ForOutOfRange((int)commandResult, (int)InstrumentCommandResult.Ok, (int)InstrumentCommandResult.FailedResponseDeserializeException);
         }
     }
 }

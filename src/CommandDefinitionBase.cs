@@ -90,7 +90,7 @@ namespace CalroVex.MercuryDeviceSupport
         /// <param name="subCommandId">subcommand id</param>
         /// <param name="responseTimeout">command response timeout</param>
         public CommandDefinitionBase(InstrumentCommandType commandType, string commandKey, IInstrumentItem commandParameters, IInstrumentItem commandResponse, uint subCommandId, int responseTimeout = Int32.MaxValue)
-            : this(commandType, commandKey, commandParameters, commandResponse, subCommandId, commandType == InstrumentCommandType.GetProperty ? ConnectAs.HonestUser : ConnectAs.Technician, responseTimeout)
+            : this(commandType, commandKey, commandParameters, commandResponse, subCommandId, commandType == InstrumentCommandType.GetProperty ? ConnectAs.Viewer : ConnectAs.Master, responseTimeout)
         {
         }
 

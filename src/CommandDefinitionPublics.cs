@@ -144,4 +144,11 @@ namespace CalroVex.MercuryDeviceSupport
         /// </summary>
         List<UInt32> IgnoreList { get; set; }
     }
+
+    /// <summary>
+    /// Mercury statuses can be cast to from an item returned by GetStatus.
+    /// </summary>
+    public interface IMercuryStatus
+    {
+    }
 }
