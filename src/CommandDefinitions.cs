@@ -54,13 +54,14 @@ namespace CalroVex.MercuryDeviceSupport
         }
 
         /// <summary>
-        /// Unlike the key overload, an unknown sub-command id is not checked, so Find returns null
-        /// and this throws NullReferenceException.
+        /// Like the key overload, an unknown sub-command id fails the null check with the type and
+        /// id in its message.
         /// </summary>
         public IInstrumentItem GetResponse(InstrumentCommandType commandType, uint subCommandId)
         {
             CheckParameterHelper.ForBadInstrumentCommandType(commandType);
             var found = Find(commandType, subCommandId);
+            CheckParameter.ForNull(found, string.Format("Unknown command type and sub-command id {0} {1}", commandType, subCommandId));
             if (found.CommandResponse != null)
             {
                 return found.CommandResponse.Clone() as IInstrumentItem;
@@ -86,9 +87,10 @@ namespace CalroVex.MercuryDeviceSupport
         public int GetResponseTimeout(InstrumentCommandType commandType, uint subCommandId)
         {
             CheckParameterHelper.ForBadInstrumentCommandType(commandType);
-            // An unknown sub-command id gives a null definition here as well, so reading
-            // ResponseTimeout throws NullReferenceException.
-            return Find(commandType, subCommandId).ResponseTimeout;
+            // An unknown sub-command id fails the null check here as well.
+            var found = Find(commandType, subCommandId);
+            CheckParameter.ForNull(found, string.Format("Unknown command type and sub-command id {0} {1}", commandType, subCommandId));
+            return found.ResponseTimeout;
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace CalroVex.MercuryDeviceSupport
         public IInstrumentItem Response { get; set; }
 
         /// <summary>
-        /// The result of the command execution (Ok, NotInMP, Unknown, Exception)
+        /// The result of the command execution (Ok or one of the Failed results)
         /// </summary>
         public InstrumentCommandResult Result { get; set;}
 

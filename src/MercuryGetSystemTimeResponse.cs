@@ -43,10 +43,9 @@ namespace CalroVex.MercuryDeviceSupport
 
         public override string ToString()
         {
-            // DayOfWeek is not used; out-of-range fields, including all zeros, make DateTime
-            // throw.
-            DateTime date = new DateTime(Year, Month, Day, Hour, Minute, Second, Milliseconds);
-            return date.ToString("MM/dd/yyyy HH:mm:ss.fff");
+            // DayOfWeek is not used; the fields are shown as read, so out-of-range fields,
+            // including all zeros, still give a display string.
+            return string.Format("{0:00}/{1:00}/{2:0000} {3:00}:{4:00}:{5:00}.{6:000}", Month, Day, Year, Hour, Minute, Second, Milliseconds);
         }
 
         public override void CopyFrom(object o)

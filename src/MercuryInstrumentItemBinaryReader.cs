@@ -45,8 +45,11 @@ namespace CalroVex.MercuryDeviceSupport
                 int count = reader.ReadInt32();
                 byte[] message = reader.ReadBytes(count);
                 Exception exception;
-                // The exception out value is ignored, so a failed parse still returns the item.
-                instrumentItem.FromBinary(new List<byte>(message), version, out exception);
+                // A failed parse throws its exception instead of returning a half-read item.
+                if (!instrumentItem.FromBinary(new List<byte>(message), version, out exception))
+                {
+                    throw exception;
+                }
             }
             else
             {
@@ -72,7 +75,10 @@ namespace CalroVex.MercuryDeviceSupport
             // Reads the full stream length, so the reader is expected to start at position zero.
             byte[] message = reader.ReadBytes((int)length);
             Exception exception;
-            instrumentItem.FromBinary(new List<byte>(message), instrumentItem.Version, out exception);
+            if (!instrumentItem.FromBinary(new List<byte>(message), instrumentItem.Version, out exception))
+            {
+                throw exception;
+            }
             return instrumentItem;
         }
     }

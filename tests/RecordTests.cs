@@ -47,6 +47,7 @@ namespace CalroVex.MercuryDeviceSupport.Tests
 
             var read = MercuryInstrumentItemBinaryReader.ReadFromInstrument(new MercuryGetSystemTimeResponse(), new BinaryReader(new MemoryStream(ReplyBytes)));
             Assert.Equal("12/14/2026 09:30:05.123", read.ToString());
+            Assert.Equal("00/00/0000 00:00:00.000", new MercuryGetSystemTimeResponse().ToString());
         }
 
         [Fact]
@@ -55,6 +56,16 @@ namespace CalroVex.MercuryDeviceSupport.Tests
             Exception exception;
             Assert.False(new MercuryGetSystemTimeResponse().FromBinary(ReplyBytes.Take(15).ToList(), 2, out exception));
             Assert.IsType<EndOfStreamException>(exception);
+            Assert.Throws<EndOfStreamException>(() => MercuryInstrumentItemBinaryReader.ReadFromInstrument(new MercuryGetSystemTimeResponse(), new BinaryReader(new MemoryStream(ReplyBytes.Take(15).ToArray()))));
+
+            var stream = new MemoryStream();
+            var writer = new BinaryWriter(stream);
+            writer.Write("VERSIONED");
+            writer.Write(2);
+            writer.Write(15);
+            writer.Write(ReplyBytes, 0, 15);
+            stream.Position = 0;
+            Assert.Throws<EndOfStreamException>(() => MercuryInstrumentItemBinaryReader.ReadFromBinary(new MercuryGetSystemTimeResponse(), new BinaryReader(stream)));
         }
 
         [Fact]
