@@ -7,7 +7,7 @@ namespace CalroVex.MercuryDeviceSupport
 {
     public class MercurySetCombinedSystemTimeCommand : MercuryCommand
     {
-        public MercurySetCombinedSystemTimeCommand() : base(0x00010023, InstrumentCommandType.Action, "MercurySetCombinedSystemTimeCommand")
+        public MercurySetCombinedSystemTimeCommand() : base(MercuryCommsCommonCommandId.MercurySetCombinedSystemTimeCommand, InstrumentCommandType.Action, MercuryCommonAction.MercurySetCombinedSystemTimeCommand)
         {
 
         }
