@@ -23,7 +23,7 @@ namespace CalroVex.MercuryDeviceSupport
             writer.Write((ushort)time.Year);
             writer.Write((ushort)time.Month);
             //DayOfWeek, Sunday=0, Monday = 1
-            writer.Write((ushort)((int)time.DayOfWeek)); 
+            writer.Write((ushort)time.DayOfWeek);
             writer.Write((ushort)time.Day);
             writer.Write((ushort)time.Hour);
             writer.Write((ushort)time.Minute);
@@ -32,11 +32,11 @@ namespace CalroVex.MercuryDeviceSupport
             // The zone name is sent as a 32-bit character count that includes one terminating NUL,
             // then UTF-16 bytes, then the NUL; for example an 8-character name writes 9 followed
             // by 18 bytes.
-            var v = DateTimeZoneProviders.Tzdb.GetSystemDefault().ToString();
-            char[] bytes = new char[] { (char)0 };
-            writer.Write(((v.Length + 1)));
-            writer.Write((Encoding.Unicode.GetBytes(v)));
-            writer.Write((Encoding.Unicode.GetBytes(bytes)));
+            var zoneName = DateTimeZoneProviders.Tzdb.GetSystemDefault().ToString();
+            char[] terminator = new char[] { (char)0 };
+            writer.Write(zoneName.Length + 1);
+            writer.Write(Encoding.Unicode.GetBytes(zoneName));
+            writer.Write(Encoding.Unicode.GetBytes(terminator));
         }
 
         public override object Clone()
