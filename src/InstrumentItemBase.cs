@@ -126,8 +126,6 @@ namespace CalroVex.MercuryDeviceSupport
 
         public virtual List<byte> ToBinary(int instrumentVersion)
         {
-             List<byte> mMessage;
- 
              using (MemoryStream memoryStream = new MemoryStream())
              {
                  // The binary writer does not take ownership of the memory stream,
@@ -142,10 +140,8 @@ namespace CalroVex.MercuryDeviceSupport
                  // And this must be called after the binary writer's using clause
                  // is closed, because the binary writer will write any remaining
                  // bytes to the stream when it is closed.
-                 mMessage = new List<byte>(memoryStream.ToArray());
+                 return new List<byte>(memoryStream.ToArray());
              }
- 
-             return mMessage;
          }
  
         public virtual bool FromBinary(List<byte> message, int instrumentVersion, out Exception exception)
@@ -232,8 +228,7 @@ namespace CalroVex.MercuryDeviceSupport
         
         public void ToStream(Stream stream, int instrumentVersion)
         {
-            List<byte> message = new List<byte>();
-            message = ToBinary(instrumentVersion);
+            List<byte> message = ToBinary(instrumentVersion);
             stream.Write(message.ToArray(), 0, message.Count);
             stream.Flush();
         }

@@ -82,8 +82,8 @@ namespace CalroVex.MercuryDeviceSupport
             uint id = 0;
             id += Convert.ToUInt32(Level) << 24;
             id += Convert.ToUInt32(InstrumentId) << 20;
-            id += Convert.ToUInt32(groupIdNumber) << 12;
-            id += Convert.ToUInt32(messageIdNumber);
+            id += groupIdNumber << 12;
+            id += messageIdNumber;
             // Seven hex digits; for example MajorError(1), Dsc(1), group 3, message 5 gives
             // "1103005".
             UniqueId = string.Format("{0:X7}", id);
